@@ -35,8 +35,8 @@ public class character : MonoBehaviour {
 
         //if mouse position changes, move animation
         if (lastX != transform.position.x) {
-            // isMoving flips on each frame the x changes, so steady movement alternates between
-            // step and idle; a playing catch animation is never interrupted.
+            // isMoving is set when the x starts changing and cleared once it holds still, so steady
+            // movement keeps step; a playing catch animation is never interrupted.
             if (!isMoving)
             {
                 isMoving = true;
@@ -45,7 +45,8 @@ public class character : MonoBehaviour {
                     }
                 
             }
-            else
+        }//end if(lastX != mousePos)
+        else if (isMoving)
             {
                 isMoving = false;
                     if (!animation.IsPlaying("catch")){
@@ -53,7 +54,6 @@ public class character : MonoBehaviour {
                     }
                 
             }
-        }//end if(lastX != mousePos)
 
 
         //lose condition
