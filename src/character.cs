@@ -22,7 +22,7 @@ public class character : MonoBehaviour {
 
     void Update ()
     {
-        string new_z = "";
+        string healthText = "";
         string score = "";
 
         //get mouse position
@@ -67,8 +67,8 @@ public class character : MonoBehaviour {
         score = "Steins caught: " + numSteins.ToString();
         hitCounter.text = score;
 
-        new_z = "Health left: " + health.ToString();
-        healthCounter.text = new_z;
+        healthText = "Health left: " + health.ToString();
+        healthCounter.text = healthText;
 
         //win condition
 
